@@ -1,0 +1,6 @@
+namespace EvtaVik.DonorWise.PluginManager
+{
+    internal partial class ContactTabAdapter : IComFriendlyDonorWiseContactTab
+    {
+    }
+}
