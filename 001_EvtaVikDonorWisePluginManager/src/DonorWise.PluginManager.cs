@@ -8,10 +8,7 @@ namespace EvtaVik.DonorWise.PluginManager
     #region ComClasses
 
     [TUnitName("EvtaVik.DonorWise.PluginManager.Main")]
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.None)]
-    [Guid("80329E78-26F2-40EE-896D-71A9C835F497")]
-    public class TDonorWisePluginManager : IDonorWisePluginManager
+    public partial class TDonorWisePluginManager : IDonorWisePluginManager
     {
         #region Class Constructor Support
 
@@ -55,7 +52,7 @@ namespace EvtaVik.DonorWise.PluginManager
     }
     #endregion
 
-    partial class GeneralLedgerPluginAdapter : IComFriendlyDonorWiseGeneralLedgerPlugin
+    partial class GLPluginAdapter : IComFriendlyDonorWiseGeneralLedgerPlugin
     {
         #region Class Constructor Support
 
@@ -64,14 +61,14 @@ namespace EvtaVik.DonorWise.PluginManager
         public class GeneralLedgerPluginMetaclass : __na21253d601aa31a4612b438b
         {
             //This is a constructor in the class that supports Delphi-style class constructors
-            public GeneralLedgerPluginMetaclass() { FInstanceTypeHandle = typeof(GeneralLedgerPluginAdapter).TypeHandle; }
+            public GeneralLedgerPluginMetaclass() { FInstanceTypeHandle = typeof(GLPluginAdapter).TypeHandle; }
 
             static GeneralLedgerPluginMetaclass()
             {
                 f = new GeneralLedgerPluginMetaclass();
                 // Runs the adapter's class constructor right after its metaclass exists, so both
                 // are initialized together whichever is touched first.
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GeneralLedgerPluginAdapter).TypeHandle);
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GLPluginAdapter).TypeHandle);
             }
 
             //Create method for class factory support
@@ -79,9 +76,15 @@ namespace EvtaVik.DonorWise.PluginManager
             {
                 // Each call returns a new adapter around the given plugin. The plugin is passed
                 // through without any null check.
-                return new GeneralLedgerPluginAdapter(Plugin);
+                return new GLPluginAdapter(Plugin);
             }
         }
+        #endregion
+
+        #region Class constructor
+
+        private static GeneralLedgerPluginMetaclass f;
+
         #endregion
     }
 }

@@ -9,7 +9,7 @@ namespace EvtaVik.DonorWise.PluginManager
 	/// Exposes a plugin contact tab to COM callers. Each interface member forwards to FContactTab,
 	/// and only controls are rewrapped.
 	/// </summary>
-	internal class ContactTabAdapter : IComFriendlyDonorWiseContactTab
+	internal partial class ContactTabAdapter : IComFriendlyDonorWiseContactTab
 	{
 		internal IDonorWiseContactTab FContactTab;
 		internal ContactTabAdapter(IDonorWiseContactTab ContactTab) : base()
@@ -100,7 +100,7 @@ namespace EvtaVik.DonorWise.PluginManager
 	/// <summary>
 	/// Exposes a plugin contact info band to COM callers by forwarding to FContactInfoBand.
 	/// </summary>
-	internal class ContactInfoBandAdapter : IComFriendlyDonorWiseContactInfoBand
+	internal partial class ContactInfoBandAdapter : IComFriendlyDonorWiseContactInfoBand
 	{
 		internal IDonorWiseContactInfoBand FContactInfoBand;
 		internal ContactInfoBandAdapter(IDonorWiseContactInfoBand ContactInfoBand) : base()
@@ -139,7 +139,7 @@ namespace EvtaVik.DonorWise.PluginManager
 	/// Exposes a plugin filter to COM callers. Editors unwrap it again through FFilter, so this
 	/// adapter type must be the one handed out.
 	/// </summary>
-	internal class ContactFilterAdapter : IComFriendlyDonorWiseContactFilter
+	internal partial class ContactFilterAdapter : IComFriendlyDonorWiseContactFilter
 	{
 		internal IDonorWiseContactFilter FFilter;
 		internal ContactFilterAdapter(IDonorWiseContactFilter Filter) : base()
@@ -210,7 +210,7 @@ namespace EvtaVik.DonorWise.PluginManager
 	/// Exposes a plugin filter editor to COM callers. Filters passed in are unwrapped to the
 	/// plugin's own objects.
 	/// </summary>
-	internal class ContactFilterEditorAdapter : IComFriendlyDonorWiseContactFilterEditor
+	internal partial class ContactFilterEditorAdapter : IComFriendlyDonorWiseContactFilterEditor
 	{
 		internal IDonorWiseContactFilterEditor FEditor;
 		internal ContactFilterEditorAdapter(IDonorWiseContactFilterEditor Editor) : base()

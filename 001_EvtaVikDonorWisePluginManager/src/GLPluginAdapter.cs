@@ -14,7 +14,7 @@ namespace EvtaVik.DonorWise.PluginManager {
     /// through parallel flat arrays. Every member forwards to FPlugin, so FPlugin must be set
     /// before any call.
     /// </summary>
-    internal class GLPluginAdapter : IComFriendlyDonorWiseGeneralLedgerPlugin {
+    internal partial class GLPluginAdapter : IComFriendlyDonorWiseGeneralLedgerPlugin {
         internal IDonorWiseGeneralLedgerPlugin FPlugin;
         protected internal bool Configurable() {
             return FPlugin.Configurable();

@@ -16,14 +16,6 @@ namespace EvtaVik.DonorWise.PluginManager {
     void PromptToImportBatch(string BatchName, string ImportProfileName, string CsvText);
     void MaintainContactFields(int[] ContactIDs);
   }
-  [ComVisible(true)]
-  public interface IDonorWisePluginManager {
-    void Init(string PluginPath);
-    void ListGLPlugins(out string[] PluginCodes, out string[] Descriptions);
-    IComFriendlyDonorWiseGeneralLedgerPlugin CreateGLPlugin(string PluginCode);
-    void ListPlugins(out string[] PluginCodes, out string[] Descriptions);
-    IComFriendlyDonorWisePlugIn CreatePlugin(IComFriendlyDonorWiseApp DonorWiseApp, string PluginCode);
-  }
   namespace Units {
     public sealed class Main {
       /// <summary>

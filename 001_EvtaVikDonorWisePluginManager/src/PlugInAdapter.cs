@@ -146,6 +146,25 @@ namespace EvtaVik.DonorWise.PluginManager
             GetScreenInfo(ScreenType, out Codes, out Titles, out Categories, out Hints);
         }
 
+        /// <summary>
+        /// Roles go to COM callers by name, as screen types come in. A null list gives an empty
+        /// array.
+        /// </summary>
+        internal string[] GetRolesForScreen(string ScreenCode)
+        {
+            TRoleType[] ARoles = FPlugin.GetRolesForScreen(ScreenCode);
+            int length = ARoles != null ? ARoles.Length : 0;
+            string[] Result = new string[length];
+            for (int index = 0; index < length; index++)
+                Result[index] = ARoles[index].ToString();
+            return Result;
+        }
+
+        string[] IComFriendlyDonorWisePlugIn.GetRolesForScreen(string ScreenCode)
+        {
+            return GetRolesForScreen(ScreenCode);
+        }
+
         internal int GetScreenItemCount([In] string ScreenCode)
         {
             return FPlugin.GetScreenItemCount(ScreenCode);

@@ -9,8 +9,7 @@ namespace EvtaVik.DonorWise.PluginManager {
   /// COM class with no generated class interface; the host reaches it only through
   /// IDonorWisePluginManager, so new public members must go on that interface to be callable.
   /// </summary>
-  [ClassInterface(ClassInterfaceType.None), ComVisible(true), Guid("80329E78-26F2-40EE-896D-71A9C835F497")]
-  public class TDonorWisePluginManager : IDonorWisePluginManager {
+  public partial class TDonorWisePluginManager : IDonorWisePluginManager {
     internal string FPluginPath;
     /// <summary>
     /// Starts empty rather than null so listing or creating before Init yields empty arrays or a

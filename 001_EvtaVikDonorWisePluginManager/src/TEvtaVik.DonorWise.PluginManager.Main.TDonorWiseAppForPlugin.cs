@@ -7,6 +7,8 @@ namespace EvtaVik.DonorWise.PluginManager
 
     internal partial class DonorWiseAppAdapter : IDonorWiseApp
     {
+        internal IComFriendlyDonorWiseApp FComFriendlyDonorWiseApp;
+
         /// <summary>
         /// Every member delegates to this host object; the adapter holds no state of its own.
         /// </summary>
@@ -98,6 +100,16 @@ namespace EvtaVik.DonorWise.PluginManager
         string IDonorWiseApp.GetTableProperty(TDonorWiseTableType TableName, int ID, string FieldName)
         {
             return this.GetTableProperty(TableName, ID, FieldName);
+        }
+
+        void IDonorWiseApp.ExecuteSQL(string SQL, out int RecsAffected)
+        {
+            this.ExecuteSQL(SQL, out RecsAffected);
+        }
+
+        bool IDonorWiseApp.PromptToFindContact(string NameInfo, string AddrInfo, int[] NotContactIDs, out int ContactID)
+        {
+            return this.PromptToFindContact(NameInfo, AddrInfo, NotContactIDs, out ContactID);
         }
     }
 }

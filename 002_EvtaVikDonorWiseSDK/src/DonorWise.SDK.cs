@@ -403,6 +403,8 @@ namespace EvtaVik.DonorWise.SDK
 
     internal partial class TWindowHandleWrapper : System.Windows.Forms.IWin32Window
     {
+        private readonly IntPtr FHandle;
+
         /// <summary>
         /// Hands back the raw handle unchanged; the wrapper neither owns nor releases the window.
         /// </summary>
@@ -414,6 +416,18 @@ namespace EvtaVik.DonorWise.SDK
 
 namespace EvtaVik.DonorWise.SDK.Units
 {
+    // Class 'Main'
+    [Borland.Delphi.TUnitName("EvtaVik.DonorWise.SDK.Main")]
+    public sealed class Main
+    {
+    }
+
+    // Class 'GL'
+    [Borland.Delphi.TUnitName("EvtaVik.DonorWise.SDK.GL")]
+    public sealed class GL
+    {
+    }
+
     // Class 'Plugins'
     [Borland.Delphi.TUnitName("EvtaVik.DonorWise.SDK.Plugins")]
     public sealed class Plugins
