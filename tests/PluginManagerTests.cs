@@ -37,6 +37,20 @@ namespace EvtaVik.DonorWise.Tests
         }
 
         [Fact]
+        public void DiscoversTheSampleAddOns()
+        {
+            string TestFolder = Path.GetDirectoryName(typeof(PluginManagerTests).Assembly.Location);
+            Manager.Init(TestFolder.Replace(Path.Combine("tests", "bin"), Path.Combine("examples", "SampleAddOn", "bin")));
+            string[] Codes, Descriptions;
+            Manager.ListGLPlugins(out Codes, out Descriptions);
+            Assert.Equal(new[] { "EvtaVik.DonorWise.SampleAddOn.TTextLedger" }, Codes);
+            Assert.Equal(new[] { "Plain-text ledger" }, Descriptions);
+            Manager.ListPlugins(out Codes, out Descriptions);
+            Assert.Equal(new[] { "EvtaVik.DonorWise.SampleAddOn.TNotesAddOn" }, Codes);
+            Assert.Equal(new[] { "Contact notes" }, Descriptions);
+        }
+
+        [Fact]
         public void SecondInitListsEachTypeOnce()
         {
             Manager.Init(Folder);
