@@ -223,7 +223,7 @@ namespace EvtaVik.DonorWise.SampleAddOn
 
         public void SaveToFilter(IDonorWiseContactFilter Filter)
         {
-            Filter.Settings = FFrom.Value + "," + FTo.Value;
+            Filter.Settings = FFrom.Text.Trim() + "," + FTo.Text.Trim();
         }
     }
 
