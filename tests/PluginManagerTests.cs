@@ -39,8 +39,7 @@ namespace EvtaVik.DonorWise.Tests
         [Fact]
         public void DiscoversTheSampleAddOns()
         {
-            string TestFolder = Path.GetDirectoryName(typeof(PluginManagerTests).Assembly.Location);
-            Manager.Init(TestFolder.Replace(Path.Combine("tests", "bin"), Path.Combine("examples", "SampleAddOn", "bin")));
+            Manager.Init(SampleAddOnTests.SampleFolder);
             string[] Codes, Descriptions;
             Manager.ListGLPlugins(out Codes, out Descriptions);
             Assert.Equal(new[] { "EvtaVik.DonorWise.SampleAddOn.TTextLedger" }, Codes);

@@ -11,11 +11,14 @@ namespace EvtaVik.DonorWise.Tests
         readonly IDonorWisePluginManager Manager = new TDonorWisePluginManager();
         readonly string OldDirectory = Environment.CurrentDirectory;
 
+        /// <summary>The sample's output folder, beside the tests' own in the same configuration.</summary>
+        internal static readonly string SampleFolder = Path.GetDirectoryName(typeof(SampleAddOnTests).Assembly.Location)
+            .Replace(Path.Combine("tests", "bin"), Path.Combine("examples", "SampleAddOn", "bin"));
+
         public SampleAddOnTests()
         {
             Calls.Log.Clear();
-            string TestFolder = Path.GetDirectoryName(typeof(SampleAddOnTests).Assembly.Location);
-            Manager.Init(TestFolder.Replace(Path.Combine("tests", "bin"), Path.Combine("examples", "SampleAddOn", "bin")));
+            Manager.Init(SampleFolder);
             Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ledger-" + Guid.NewGuid().ToString("N"))).FullName;
             File.WriteAllLines("ledger.txt", new[] { "CURRENCY|JPY|Yen|0", "BASE|JPY", "ACCOUNT|1000|Cash" });
         }

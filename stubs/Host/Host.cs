@@ -95,7 +95,7 @@ namespace EvtaVik.DonorWise.Host
             string[] Words = Line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             string Rest = Line.Substring(Words[0].Length).Trim();
             string[] Codes, Descriptions, Titles, Categories, Hints;
-            int Value, Other;
+            int Value;
             try
             {
                 switch (Words[0])
@@ -214,7 +214,7 @@ namespace EvtaVik.DonorWise.Host
                         break;
                     case "color":
                         if (!FAddOn.Supports_GetContactColor()) Console.WriteLine("contact colour not supported");
-                        else if (FAddOn.GetContactColor(Number(Words, 1), out Other)) Console.WriteLine("colour: #" + Other.ToString("X6"));
+                        else if (FAddOn.GetContactColor(Number(Words, 1), out Value)) Console.WriteLine("colour: #" + Value.ToString("X6"));
                         else Console.WriteLine("no colour");
                         break;
                     case "forget":
