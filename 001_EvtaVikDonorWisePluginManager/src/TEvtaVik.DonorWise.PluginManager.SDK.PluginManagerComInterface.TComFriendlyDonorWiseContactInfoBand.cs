@@ -1,6 +1,0 @@
-namespace EvtaVik.DonorWise.PluginManager
-{
-    internal partial class ContactTabAdapter : IComFriendlyDonorWiseContactTab
-    {
-    }
-}
