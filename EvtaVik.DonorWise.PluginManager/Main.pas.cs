@@ -22,14 +22,14 @@ namespace EvtaVik.DonorWise.PluginManager {
       /// Description text for the listing: empty when the attribute is absent, the attribute text
       /// when there is one, the short type name when several are found.
       /// </summary>
-      internal static string GetTypeDescription(Type _Type) {
-        object[] iTemAttribs = _Type.GetCustomAttributes(typeof(DescriptionAttribute),false);
-        if (iTemAttribs.Length==0)
+      internal static string GetTypeDescription(Type AType) {
+        object[] Attribs = AType.GetCustomAttributes(typeof(DescriptionAttribute),false);
+        if (Attribs.Length==0)
           return "";
-        else if (iTemAttribs.Length==1)
-          return ((DescriptionAttribute)(iTemAttribs[0])).Description;
+        else if (Attribs.Length==1)
+          return ((DescriptionAttribute)(Attribs[0])).Description;
         else
-          return _Type.Name;
+          return AType.Name;
       }
       /// <summary>
       /// Main initialises every other unit, so touching Main once brings up the whole library in a

@@ -27,7 +27,7 @@ namespace EvtaVik.DonorWise.PluginManager
             {
                 // The static field holds the single metaclass instance. Creating it here ties the
                 // metaclass to the outer type's handle before that type's class constructor runs.
-                g = new PluginManagerMetaclass();
+                FMetaclass = new PluginManagerMetaclass();
                 // Forces the outer class's static constructor to run as soon as this metaclass is
                 // initialized, so class-level setup is finished before any factory call creates an
                 // instance.
@@ -45,7 +45,7 @@ namespace EvtaVik.DonorWise.PluginManager
 
         #region Class constructor
 
-        private static PluginManagerMetaclass g;
+        private static PluginManagerMetaclass FMetaclass;
 
         #endregion
 
@@ -58,14 +58,14 @@ namespace EvtaVik.DonorWise.PluginManager
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class GeneralLedgerPluginMetaclass : __na21253d601aa31a4612b438b
+        public class GLPluginAdapterMetaclass : __na21253d601aa31a4612b438b
         {
             //This is a constructor in the class that supports Delphi-style class constructors
-            public GeneralLedgerPluginMetaclass() { FInstanceTypeHandle = typeof(GLPluginAdapter).TypeHandle; }
+            public GLPluginAdapterMetaclass() { FInstanceTypeHandle = typeof(GLPluginAdapter).TypeHandle; }
 
-            static GeneralLedgerPluginMetaclass()
+            static GLPluginAdapterMetaclass()
             {
-                f = new GeneralLedgerPluginMetaclass();
+                FMetaclass = new GLPluginAdapterMetaclass();
                 // Runs the adapter's class constructor right after its metaclass exists, so both
                 // are initialized together whichever is touched first.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GLPluginAdapter).TypeHandle);
@@ -83,7 +83,7 @@ namespace EvtaVik.DonorWise.PluginManager
 
         #region Class constructor
 
-        private static GeneralLedgerPluginMetaclass f;
+        private static GLPluginAdapterMetaclass FMetaclass;
 
         #endregion
     }

@@ -19,36 +19,36 @@ namespace EvtaVik.DonorWise.PluginManager {
     internal Type[] FPlugins = new Type[0];
     protected internal void Init(string PluginPath) {
       FPluginPath = PluginPath;
-      string[] iTemPluginFilenames = Directory.GetFiles(PluginPath, "*.dll");
-      Type[] iTemTypes;
-      Assembly iTemAssembly;
+      string[] PluginFilenames = Directory.GetFiles(PluginPath, "*.dll");
+      Type[] AssemblyTypes;
+      Assembly PluginAssembly;
       System.Type[] localFGLPlugins;
       System.Type[] localFPlugins;
       // Reset on every call, so a second Init replaces the catalogue instead of appending
       // duplicates.
       FGLPlugins = new Type[0];
       FPlugins = new Type[0];
-      foreach (string iTemPluginFilename in iTemPluginFilenames) {
+      foreach (string PluginFilename in PluginFilenames) {
         // Every dll in the folder is loaded, add-on or not; an unloadable file or a type that
         // cannot be resolved throws here and ends the whole scan.
-        iTemAssembly = Assembly.LoadFrom(iTemPluginFilename);
-        iTemTypes = iTemAssembly.GetTypes();
-        foreach (Type iTemType in iTemTypes) {
+        PluginAssembly = Assembly.LoadFrom(PluginFilename);
+        AssemblyTypes = PluginAssembly.GetTypes();
+        foreach (Type AssemblyType in AssemblyTypes) {
           // A type implementing both add-on interfaces is listed in both catalogues, since the two
           // checks are independent.
-          if (typeof(IDonorWiseGeneralLedgerPlugin).IsAssignableFrom(iTemType)) {
+          if (typeof(IDonorWiseGeneralLedgerPlugin).IsAssignableFrom(AssemblyType)) {
             localFGLPlugins = FGLPlugins;
             // Grows by one slot per match, copying the old contents; order follows file
             // enumeration and then type order within each assembly.
             FGLPlugins = new Type[localFGLPlugins.Length + 1];
             Array.Copy(localFGLPlugins, FGLPlugins, localFGLPlugins.Length);
-            FGLPlugins[FGLPlugins.Length-1] = iTemType;
+            FGLPlugins[FGLPlugins.Length-1] = AssemblyType;
           }
-          if (typeof(IDonorWisePlugIn).IsAssignableFrom(iTemType)) {
+          if (typeof(IDonorWisePlugIn).IsAssignableFrom(AssemblyType)) {
             localFPlugins = FPlugins;
             FPlugins = new Type[localFPlugins.Length + 1];
             Array.Copy(localFPlugins, FPlugins, localFPlugins.Length);
-            FPlugins[FPlugins.Length-1] = iTemType;
+            FPlugins[FPlugins.Length-1] = AssemblyType;
           }
         }
       }
@@ -74,20 +74,20 @@ namespace EvtaVik.DonorWise.PluginManager {
     }
     protected internal IComFriendlyDonorWiseGeneralLedgerPlugin CreateGLPlugin(string PluginCode) {
       int ThisOne;
-      System.Type iTemType = null;
+      System.Type PluginType = null;
       for (ThisOne = 0; ThisOne <= FGLPlugins.Length-1; ThisOne++) {
         // Match is case-insensitive on the full type name; if two types differ only by case, the
         // first one found wins.
         if ((PluginCode.ToUpper()==FGLPlugins[ThisOne].FullName.ToUpper())) {
-          iTemType = FGLPlugins[ThisOne];
+          PluginType = FGLPlugins[ThisOne];
           break;
         }
       }
-      if (iTemType==null)
+      if (PluginType==null)
         throw new Exception(("Plugin Type ["+PluginCode+"] not found."));
       // Needs a public parameterless constructor; a type that is abstract or an interface, though
       // listed, fails here at creation.
-      return EvtaVik.DonorWise.PluginManager.Units.GL.CreateComFriendlyGLPluginAdapter((IDonorWiseGeneralLedgerPlugin)(System.Activator.CreateInstance(iTemType)));
+      return EvtaVik.DonorWise.PluginManager.Units.GL.CreateComFriendlyGLPluginAdapter((IDonorWiseGeneralLedgerPlugin)(System.Activator.CreateInstance(PluginType)));
     }
 
     IComFriendlyDonorWiseGeneralLedgerPlugin IDonorWisePluginManager.CreateGLPlugin(string PluginCode) {
@@ -112,20 +112,20 @@ namespace EvtaVik.DonorWise.PluginManager {
     /// </summary>
     protected internal IComFriendlyDonorWisePlugIn CreatePlugin(IComFriendlyDonorWiseApp DonorWiseApp, string PluginCode) {
       int ThisOne;
-      System.Type iTemType = null;
+      System.Type PluginType = null;
       for (ThisOne = 0; ThisOne <= FPlugins.Length-1; ThisOne++) {
         if ((PluginCode.ToUpper()==FPlugins[ThisOne].FullName.ToUpper())) {
-          iTemType = FPlugins[ThisOne];
+          PluginType = FPlugins[ThisOne];
           break;
         }
       }
-      if (iTemType==null)
+      if (PluginType==null)
         throw new Exception(("Plugin Type ["+PluginCode+"] not found."));
-      IDonorWisePlugIn iTemPlugin = (IDonorWisePlugIn)(System.Activator.CreateInstance(iTemType));
+      IDonorWisePlugIn Plugin = (IDonorWisePlugIn)(System.Activator.CreateInstance(PluginType));
       // Assigned right after construction, so the add-on's constructor cannot yet use
       // DonorWiseApp.
-      iTemPlugin.DonorWiseApp = new DonorWiseAppAdapter(DonorWiseApp);
-      return EvtaVik.DonorWise.PluginManager.Units.Plugins.CreateComFriendlyPluginAdapter(iTemPlugin);
+      Plugin.DonorWiseApp = new DonorWiseAppAdapter(DonorWiseApp);
+      return EvtaVik.DonorWise.PluginManager.Units.Plugins.CreateComFriendlyPluginAdapter(Plugin);
     }
 
     IComFriendlyDonorWisePlugIn IDonorWisePluginManager.CreatePlugin(IComFriendlyDonorWiseApp DonorWiseApp, string PluginCode) {
