@@ -234,7 +234,7 @@ namespace EvtaVik.DonorWise.PluginManager
 			// made here, or the cast throws InvalidCastException. The wrapped plugin then gets its
 			// own filter back rather than the COM wrapper.
 			if (Filter == null)
-				this.FEditor.LoadFromFilter((IDonorWiseContactFilter)null);
+				this.FEditor.LoadFromFilter(null);
 			else
 				this.FEditor.LoadFromFilter(((ContactFilterAdapter)Filter).FFilter);
 		}

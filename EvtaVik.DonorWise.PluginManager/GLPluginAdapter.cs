@@ -65,27 +65,16 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// Descriptions[i] describe the same account.
         /// </summary>
         protected internal void GetGLAccounts(out string[] Codes, out string[] Descriptions) {
-            int Index;
-            int Stop;
             TGLAccount[] GLAccounts;
             FPlugin.GetGLAccounts(out GLAccounts);
             // A null account list yields two empty arrays rather than null, so callers can read
             // Length without a null check.
-            Codes = (string[])global::System.Array.CreateInstance(typeof(string), (GLAccounts != null ? GLAccounts.Length : 0));
-            Descriptions = (string[])global::System.Array.CreateInstance(typeof(string), (GLAccounts != null ? GLAccounts.Length : 0));
-            Index = 0;
-            // Stop is the last index. With no accounts it is -1, the guard below fails, and the
-            // do-while body never runs on an empty array.
-            Stop = (GLAccounts != null ? GLAccounts.Length : 0) - 1;
-            if (Stop >= Index) {
-                // Moves Stop one past the last index so the loop can end on inequality. With 3
-                // accounts, Stop goes from 2 to 3 and Index runs 0, 1, 2.
-                Stop += 1;
-                do {
-                    Codes[Index] = GLAccounts[Index].Code;
-                    Descriptions[Index] = GLAccounts[Index].Description;
-                    Index += 1;
-                } while (Index != Stop);
+            int Count = GLAccounts != null ? GLAccounts.Length : 0;
+            Codes = new string[Count];
+            Descriptions = new string[Count];
+            for (int Index = 0; Index < Count; Index++) {
+                Codes[Index] = GLAccounts[Index].Code;
+                Descriptions[Index] = GLAccounts[Index].Description;
             }
         }
         void IComFriendlyDonorWiseGeneralLedgerPlugin.GetGLAccounts(out string[] Codes, out string[] Descriptions) {
@@ -96,21 +85,14 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// arrays.
         /// </summary>
         protected internal void GetGLSubAccounts(out string[] Codes, out string[] Descriptions) {
-            int Index;
-            int Stop;
             TGLSubAccount[] GLSubAccounts;
             FPlugin.GetGLSubAccounts(out GLSubAccounts);
-            Codes = (string[])global::System.Array.CreateInstance(typeof(string), (GLSubAccounts != null ? GLSubAccounts.Length : 0));
-            Descriptions = (string[])global::System.Array.CreateInstance(typeof(string), (GLSubAccounts != null ? GLSubAccounts.Length : 0));
-            Index = 0;
-            Stop = (GLSubAccounts != null ? GLSubAccounts.Length : 0) - 1;
-            if (Stop >= Index) {
-                Stop += 1;
-                do {
-                    Codes[Index] = GLSubAccounts[Index].Code;
-                    Descriptions[Index] = GLSubAccounts[Index].Description;
-                    Index += 1;
-                } while (Index != Stop);
+            int Count = GLSubAccounts != null ? GLSubAccounts.Length : 0;
+            Codes = new string[Count];
+            Descriptions = new string[Count];
+            for (int Index = 0; Index < Count; Index++) {
+                Codes[Index] = GLSubAccounts[Index].Code;
+                Descriptions[Index] = GLSubAccounts[Index].Description;
             }
         }
         void IComFriendlyDonorWiseGeneralLedgerPlugin.GetGLSubAccounts(out string[] Codes, out string[] Descriptions) {
@@ -121,21 +103,14 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// The arrays must be read together and never sorted apart.
         /// </summary>
         protected internal void GetGLValidAccountCombinations(out string[] GLAccountCodes, out string[] GLSubAccountCodes) {
-            int Index;
-            int Stop;
             TGLValidAccountCombination[] GLValidAccountCombinations;
             FPlugin.GetGLValidAccountCombinations(out GLValidAccountCombinations);
-            GLAccountCodes = (string[])global::System.Array.CreateInstance(typeof(string), (GLValidAccountCombinations != null ? GLValidAccountCombinations.Length : 0));
-            GLSubAccountCodes = (string[])global::System.Array.CreateInstance(typeof(string), (GLValidAccountCombinations != null ? GLValidAccountCombinations.Length : 0));
-            Index = 0;
-            Stop = (GLValidAccountCombinations != null ? GLValidAccountCombinations.Length : 0) - 1;
-            if (Stop >= Index) {
-                Stop += 1;
-                do {
-                    GLAccountCodes[Index] = GLValidAccountCombinations[Index].GLAccountCode;
-                    GLSubAccountCodes[Index] = GLValidAccountCombinations[Index].GLSubAccountCode;
-                    Index += 1;
-                } while (Index != Stop);
+            int Count = GLValidAccountCombinations != null ? GLValidAccountCombinations.Length : 0;
+            GLAccountCodes = new string[Count];
+            GLSubAccountCodes = new string[Count];
+            for (int Index = 0; Index < Count; Index++) {
+                GLAccountCodes[Index] = GLValidAccountCombinations[Index].GLAccountCode;
+                GLSubAccountCodes[Index] = GLValidAccountCombinations[Index].GLSubAccountCode;
             }
         }
         void IComFriendlyDonorWiseGeneralLedgerPlugin.GetGLValidAccountCombinations(out string[] GLAccountCodes, out string[] GLSubAccountCodes) {
@@ -152,23 +127,16 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// the currency named by Codes[i].
         /// </summary>
         protected internal void GetCurrencies(out string[] Codes, out string[] Descriptions, out int[] DecimalPlaces) {
-            int Index;
-            int Stop;
             TCurrency[] Currencies;
             FPlugin.GetCurrencies(out Currencies);
-            Codes = (string[])global::System.Array.CreateInstance(typeof(string), (Currencies != null ? Currencies.Length : 0));
-            Descriptions = (string[])global::System.Array.CreateInstance(typeof(string), (Currencies != null ? Currencies.Length : 0));
-            DecimalPlaces = (int[])global::System.Array.CreateInstance(typeof(int), (Currencies != null ? Currencies.Length : 0));
-            Index = 0;
-            Stop = (Currencies != null ? Currencies.Length : 0) - 1;
-            if (Stop >= Index) {
-                Stop += 1;
-                do {
-                    Codes[Index] = Currencies[Index].Code;
-                    Descriptions[Index] = Currencies[Index].Description;
-                    DecimalPlaces[Index] = Currencies[Index].DecimalPlaces;
-                    Index += 1;
-                } while (Index != Stop);
+            int Count = Currencies != null ? Currencies.Length : 0;
+            Codes = new string[Count];
+            Descriptions = new string[Count];
+            DecimalPlaces = new int[Count];
+            for (int Index = 0; Index < Count; Index++) {
+                Codes[Index] = Currencies[Index].Code;
+                Descriptions[Index] = Currencies[Index].Description;
+                DecimalPlaces[Index] = Currencies[Index].DecimalPlaces;
             }
         }
         void IComFriendlyDonorWiseGeneralLedgerPlugin.GetCurrencies(out string[] Codes, out string[] Descriptions, out int[] DecimalPlaces) {
@@ -254,9 +222,7 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// across all six arrays forms one journal line.
         /// </summary>
         protected internal void PostJournal([In] int DonorWiseBatchID, out string JournalPostCode, [In] string[] JournalInfo_Descriptions, [In] int[] JournalInfo_JournalEntryTypeIDs, [In] string[] JournalInfo_GLAccountCodes, [In] string[] JournalInfo_GLSubAccountCodes, [In] double[] JournalInfo_Debits, [In] double[] JournalInfo_Credits, [In] DateTime TranDate, [In] int FiscalPeriod, [In] int FiscalYear) {
-            int Index;
-            int Stop;
-            TJournalLineItem[] JournalInfo = default;
+            TJournalLineItem[] JournalInfo;
             // The descriptions array sets the line count, so a null descriptions array means zero
             // lines.
             int JournalInfo_Length = JournalInfo_Descriptions != null ? JournalInfo_Descriptions.Length : 0;
@@ -270,23 +236,15 @@ namespace EvtaVik.DonorWise.PluginManager {
             if ((JournalInfo_GLSubAccountCodes != null ? JournalInfo_GLSubAccountCodes.Length : 0) != JournalInfo_Length) throw new InvalidOperationException("Assertion failure");
             if ((JournalInfo_Debits != null ? JournalInfo_Debits.Length : 0) != JournalInfo_Length) throw new InvalidOperationException("Assertion failure");
             if ((JournalInfo_Credits != null ? JournalInfo_Credits.Length : 0) != JournalInfo_Length) throw new InvalidOperationException("Assertion failure");
-            Index = 0;
-            Stop = JournalInfo_Length - 1;
-            // Same one-past-the-end loop as in the list methods. It is skipped entirely when there
-            // are zero lines.
-            if (Stop >= Index) {
-                Stop += 1;
-                do {
-                    JournalInfo[Index].Description = JournalInfo_Descriptions[Index];
-                    JournalInfo[Index].JournalEntryTypeID = JournalInfo_JournalEntryTypeIDs[Index];
-                    JournalInfo[Index].GLAccountCode = JournalInfo_GLAccountCodes[Index];
-                    JournalInfo[Index].GLSubAccountCode = JournalInfo_GLSubAccountCodes[Index];
-                    // Debit and credit are copied as given. Whether a line is balanced, or which
-                    // side is zero, is left to the plugin.
-                    JournalInfo[Index].Debit = JournalInfo_Debits[Index];
-                    JournalInfo[Index].Credit = JournalInfo_Credits[Index];
-                    Index += 1;
-                } while (Index != Stop);
+            for (int Index = 0; Index < JournalInfo_Length; Index++) {
+                JournalInfo[Index].Description = JournalInfo_Descriptions[Index];
+                JournalInfo[Index].JournalEntryTypeID = JournalInfo_JournalEntryTypeIDs[Index];
+                JournalInfo[Index].GLAccountCode = JournalInfo_GLAccountCodes[Index];
+                JournalInfo[Index].GLSubAccountCode = JournalInfo_GLSubAccountCodes[Index];
+                // Debit and credit are copied as given. Whether a line is balanced, or which
+                // side is zero, is left to the plugin.
+                JournalInfo[Index].Debit = JournalInfo_Debits[Index];
+                JournalInfo[Index].Credit = JournalInfo_Credits[Index];
             }
             // The plugin fills JournalPostCode. Callers keep it together with DonorWiseBatchID to
             // check or delete this journal later.
@@ -327,7 +285,7 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// so that unit's initialisation has happened first.
         /// </summary>
         static GLPluginAdapter() {
-            global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::EvtaVik.DonorWise.PluginManager.Units.GL).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EvtaVik.DonorWise.PluginManager.Units.GL).TypeHandle);
         }
     }
 }

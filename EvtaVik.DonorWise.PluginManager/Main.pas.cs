@@ -27,7 +27,7 @@ namespace EvtaVik.DonorWise.PluginManager {
         if (Attribs.Length==0)
           return "";
         else if (Attribs.Length==1)
-          return ((DescriptionAttribute)(Attribs[0])).Description;
+          return ((DescriptionAttribute)Attribs[0]).Description;
         else
           return AType.Name;
       }

@@ -22,8 +22,6 @@ namespace EvtaVik.DonorWise.PluginManager {
       string[] PluginFilenames = Directory.GetFiles(PluginPath, "*.dll");
       Type[] AssemblyTypes;
       Assembly PluginAssembly;
-      System.Type[] localFGLPlugins;
-      System.Type[] localFPlugins;
       // Reset on every call, so a second Init replaces the catalogue instead of appending
       // duplicates.
       FGLPlugins = new Type[0];
@@ -37,17 +35,13 @@ namespace EvtaVik.DonorWise.PluginManager {
           // A type implementing both add-on interfaces is listed in both catalogues, since the two
           // checks are independent.
           if (typeof(IDonorWiseGeneralLedgerPlugin).IsAssignableFrom(AssemblyType)) {
-            localFGLPlugins = FGLPlugins;
             // Grows by one slot per match, copying the old contents; order follows file
             // enumeration and then type order within each assembly.
-            FGLPlugins = new Type[localFGLPlugins.Length + 1];
-            Array.Copy(localFGLPlugins, FGLPlugins, localFGLPlugins.Length);
+            Array.Resize(ref FGLPlugins, FGLPlugins.Length + 1);
             FGLPlugins[FGLPlugins.Length-1] = AssemblyType;
           }
           if (typeof(IDonorWisePlugIn).IsAssignableFrom(AssemblyType)) {
-            localFPlugins = FPlugins;
-            FPlugins = new Type[localFPlugins.Length + 1];
-            Array.Copy(localFPlugins, FPlugins, localFPlugins.Length);
+            Array.Resize(ref FPlugins, FPlugins.Length + 1);
             FPlugins[FPlugins.Length-1] = AssemblyType;
           }
         }
@@ -65,7 +59,7 @@ namespace EvtaVik.DonorWise.PluginManager {
       // the other.
       for (PC = 0; PC <= FGLPlugins.Length-1; PC++) {
         PluginCodes[PC] = FGLPlugins[PC].FullName;
-        Descriptions[PC] = EvtaVik.DonorWise.PluginManager.Units.Main.GetTypeDescription(FGLPlugins[PC]);
+        Descriptions[PC] = Units.Main.GetTypeDescription(FGLPlugins[PC]);
       }
     }
 
@@ -74,20 +68,20 @@ namespace EvtaVik.DonorWise.PluginManager {
     }
     protected internal IComFriendlyDonorWiseGeneralLedgerPlugin CreateGLPlugin(string PluginCode) {
       int ThisOne;
-      System.Type PluginType = null;
+      Type PluginType = null;
       for (ThisOne = 0; ThisOne <= FGLPlugins.Length-1; ThisOne++) {
         // Match is case-insensitive on the full type name; if two types differ only by case, the
         // first one found wins.
-        if ((PluginCode.ToUpper()==FGLPlugins[ThisOne].FullName.ToUpper())) {
+        if (PluginCode.ToUpper()==FGLPlugins[ThisOne].FullName.ToUpper()) {
           PluginType = FGLPlugins[ThisOne];
           break;
         }
       }
       if (PluginType==null)
-        throw new Exception(("Plugin Type ["+PluginCode+"] not found."));
+        throw new Exception("Plugin Type ["+PluginCode+"] not found.");
       // Needs a public parameterless constructor; a type that is abstract or an interface, though
       // listed, fails here at creation.
-      return EvtaVik.DonorWise.PluginManager.Units.GL.CreateComFriendlyGLPluginAdapter((IDonorWiseGeneralLedgerPlugin)(System.Activator.CreateInstance(PluginType)));
+      return Units.GL.CreateComFriendlyGLPluginAdapter((IDonorWiseGeneralLedgerPlugin)Activator.CreateInstance(PluginType));
     }
 
     IComFriendlyDonorWiseGeneralLedgerPlugin IDonorWisePluginManager.CreateGLPlugin(string PluginCode) {
@@ -99,7 +93,7 @@ namespace EvtaVik.DonorWise.PluginManager {
       Descriptions = new string[FPlugins.Length];
       for (PC = 0; PC <= FPlugins.Length-1; PC++) {
         PluginCodes[PC] = FPlugins[PC].FullName;
-        Descriptions[PC] = EvtaVik.DonorWise.PluginManager.Units.Main.GetTypeDescription(FPlugins[PC]);
+        Descriptions[PC] = Units.Main.GetTypeDescription(FPlugins[PC]);
       }
     }
 
@@ -112,20 +106,20 @@ namespace EvtaVik.DonorWise.PluginManager {
     /// </summary>
     protected internal IComFriendlyDonorWisePlugIn CreatePlugin(IComFriendlyDonorWiseApp DonorWiseApp, string PluginCode) {
       int ThisOne;
-      System.Type PluginType = null;
+      Type PluginType = null;
       for (ThisOne = 0; ThisOne <= FPlugins.Length-1; ThisOne++) {
-        if ((PluginCode.ToUpper()==FPlugins[ThisOne].FullName.ToUpper())) {
+        if (PluginCode.ToUpper()==FPlugins[ThisOne].FullName.ToUpper()) {
           PluginType = FPlugins[ThisOne];
           break;
         }
       }
       if (PluginType==null)
-        throw new Exception(("Plugin Type ["+PluginCode+"] not found."));
-      IDonorWisePlugIn Plugin = (IDonorWisePlugIn)(System.Activator.CreateInstance(PluginType));
+        throw new Exception("Plugin Type ["+PluginCode+"] not found.");
+      IDonorWisePlugIn Plugin = (IDonorWisePlugIn)Activator.CreateInstance(PluginType);
       // Assigned right after construction, so the add-on's constructor cannot yet use
       // DonorWiseApp.
       Plugin.DonorWiseApp = new DonorWiseAppAdapter(DonorWiseApp);
-      return EvtaVik.DonorWise.PluginManager.Units.Plugins.CreateComFriendlyPluginAdapter(Plugin);
+      return Units.Plugins.CreateComFriendlyPluginAdapter(Plugin);
     }
 
     IComFriendlyDonorWisePlugIn IDonorWisePluginManager.CreatePlugin(IComFriendlyDonorWiseApp DonorWiseApp, string PluginCode) {

@@ -22,7 +22,7 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// instance is used.
         /// </summary>
         static TGLPluginInfo() {
-            global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::EvtaVik.DonorWise.PluginManager.Units.Main).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EvtaVik.DonorWise.PluginManager.Units.Main).TypeHandle);
         }
 
     }

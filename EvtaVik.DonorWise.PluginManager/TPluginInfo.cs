@@ -22,7 +22,7 @@ namespace EvtaVik.DonorWise.PluginManager {
         /// record is used.
         /// </summary>
         static TPluginInfo() {
-            global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::EvtaVik.DonorWise.PluginManager.Units.Main).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EvtaVik.DonorWise.PluginManager.Units.Main).TypeHandle);
         }
 
     }
