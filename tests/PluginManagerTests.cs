@@ -8,7 +8,7 @@ using Xunit;
 
 namespace EvtaVik.DonorWise.Tests
 {
-    /// <summary>Jobs 2-17, called as the host calls them, through IDonorWisePluginManager.</summary>
+    /// <summary>The manager and its adapters, called as the host calls them, through IDonorWisePluginManager.</summary>
     public class PluginManagerTests
     {
         const string AddOnCode = "EvtaVik.DonorWise.Tests.RecordingAddOn";

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace EvtaVik.DonorWise.Tests
 {
-    /// <summary>Jobs 18 and 19: an add-on control placed in a host window, and a tool form owned by it (needs an X display).</summary>
+    /// <summary>An add-on control placed in a host window, and a tool form owned by it (needs an X display).</summary>
     public class SdkTests
     {
         class TwoFields : TPluginUserControl

@@ -1,6 +1,6 @@
 // Stand-in for the host program. On Windows the native host creates TDonorWisePluginManager over
 // COM and calls it; here this WinForms program calls IDonorWisePluginManager directly, offers the
-// host services (IComFriendlyDonorWiseApp) over an SQLite database, and runs each job by a command
+// host services (IComFriendlyDonorWiseApp) over an SQLite database, and makes each call by a command
 // typed on standard input, one a line (README lists them).
 using System;
 using System.Data;
